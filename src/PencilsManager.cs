@@ -135,7 +135,7 @@ public class PencilsManager : MonoBehaviour
             }
             else
             {
-                child.GetComponent<PenManager>().aim(target, false, true, false);
+                child.GetComponent<PenManager>().aim(target, false, true, true);
             }
         }
     }

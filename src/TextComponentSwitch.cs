@@ -40,7 +40,7 @@ public class TextComponentSwitch : MonoBehaviour
         }
 
         //根据语言赋值
-        if (LanguageUtil.Instance.gameLanguage == GameLanguageType.ZH_CH)
+        if (LanguageUtil.Instance.gameLanguage == LanguageType.CN)
         {
             //获取中文
             textComponent.text = cnText;

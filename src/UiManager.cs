@@ -36,7 +36,8 @@ public class UiManager : MonoBehaviour {
     }
     void Start() {
 
-        
+        GALDAVOManager.Instance.InitGALDAVO();
+
         // The saved level index is used as the scene build index, and defaults to 1 on first run.
         currentLevelIndex = getLevelIndex();
         setLevelText();
@@ -134,7 +135,7 @@ public class UiManager : MonoBehaviour {
 
 
     void setLevelText() {
-        if (LanguageUtil.Instance.gameLanguage == LanguageUtil.GameLanguage.chinese) {
+        if (LanguageUtil.Instance.gameLanguage == LanguageType.CN) {
             levelText.text = "关卡 " + currentLevelIndex;
         } else {
             levelText.text = "Level " + currentLevelIndex;
