@@ -19,8 +19,9 @@ public static class LevelScene
     public static readonly Dictionary<string, Button> Buttons = new Dictionary<string, Button>();
     public static readonly Dictionary<string, GameObject> Panels = new Dictionary<string, GameObject>();
     public static readonly List<GameObject> Boards = new List<GameObject>();
+    public static GameObject Crate, Rock;
     public static Text LevelText, Title;
-    public static Image Fill;
+    public static Image Fill, Logo;
 
     public static void Build(int buildIndex)
     {
@@ -59,7 +60,7 @@ public static class LevelScene
         Trigger("Obstacle", new Vector3(-2, 0.5f, 16), new Vector3(2, 2, 1));
         GameObject boxHolder = Place(new GameObject("BoxHolder"), null, 0, 0.5f, 24);
         GameObject box = Place(new GameObject("Box") { tag = "Box" }, boxHolder.transform, 0, 0, 0);
-        box.AddComponent<BoxCollider>();
+        box.AddComponent<BoxCollider>().size = new Vector3(2.2f, 1, 1);
         box.AddComponent<TransparentBoxController>();
         Trigger("Finish", new Vector3(0, 0.5f, 36), new Vector3(10, 4, 1));
 
@@ -101,16 +102,16 @@ public static class LevelScene
         titleSwitch.enText = "Paint the picture";
         titleSwitch.cnText = "画出这幅画";
         GameObject logo = Place(new GameObject("Logo"), canvas.transform, 0, 0, 0);
-        logo.AddComponent<Image>();
+        Logo = logo.AddComponent<Image>();
         var logoSwitch = logo.AddComponent<PicComponentSwitch>();
         logoSwitch.enSprite = new Sprite { name = "logo_en" };
         logoSwitch.cnSprite = new Sprite { name = "logo_cn" };
 
-        GameObject crate = Place(new GameObject("Crate"), null, 6, 0.5f, 2);
+        GameObject crate = Crate = Place(new GameObject("Crate"), null, 6, 0.5f, 2);
         var damage = crate.AddComponent<ApplyDamageScript>();
         damage.rigid = crate.AddComponent<RayfireRigid>();
         damage.damagePoint = Place(new GameObject("DamagePoint"), null, 5.5f, 0.5f, 2).transform;
-        GameObject rock = Place(new GameObject("Rock"), null, -6, 0.5f, 2);
+        GameObject rock = Rock = Place(new GameObject("Rock"), null, -6, 0.5f, 2);
         rock.AddComponent<MeshFilter>().sharedMesh = new Mesh
         {
             vertices = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 1, 0) },
@@ -143,7 +144,7 @@ public static class LevelScene
 
     private static GameObject Effect(string name)
     {
-        GameObject effect = Engine.Prefab(new GameObject(name));
+        GameObject effect = Engine.Prefab(new GameObject(name) { tag = "Effect" });
         effect.AddComponent<SpriteRenderer>();
         effect.AddComponent<EffectManager>();
         return effect;

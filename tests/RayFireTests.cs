@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 19: a mesh's triangles in world space.
+/// Jobs 18 and 19: breakable objects, and a mesh's triangles in world space.
 /// </summary>
 public class RayFireTests
 {
@@ -30,5 +30,24 @@ public class RayFireTests
         Assert.Equal(new Vector3(10 + 4f / 3, 4f / 3, 0), tris[1].pos);
         Assert.Equal(new[] { 2, 3, 1 }, tris[1].verts);
         Assert.Equal(new Vector3(0, 0, -1), tris[1].normal);
+    }
+
+    [Fact]
+    public void SpaceMakesTheTargetBreakableAndDamagesWithinTheRadius()
+    {
+        Play.Start();
+        string log = Play.Run("key space");
+        RayfireRigid rigid = LevelScene.Rock.GetComponent<RayfireRigid>();
+        Assert.Equal((SimType.Dynamic, DemolitionType.Runtime, ObjectType.Mesh), (rigid.simulationType, rigid.demolitionType, rigid.objectType));
+        Assert.NotNull(LevelScene.Rock.GetComponent<Rigidbody>());
+        Assert.True(LevelScene.Crate != null);
+        log += Play.Run("key space");
+        Assert.Contains("Crate demolished", log);
+        Assert.True(LevelScene.Crate == null);
+
+        Play.Start();
+        LevelScene.Crate.GetComponent<ApplyDamageScript>().damagePoint = null;
+        Play.Run("key space", "key space");
+        Assert.True(LevelScene.Crate != null);
     }
 }
