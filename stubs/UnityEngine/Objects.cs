@@ -37,7 +37,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            ((target as Component)?.gameObject ?? (GameObject)target).keepOnLoad = true;
+            ((GameObject)target).keepOnLoad = true;
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace UnityEngine
             where T : Object
         {
             var map = new Dictionary<object, object>();
-            GameObject copy = Copy((original as Component)?.gameObject ?? (GameObject)(Object)original, map);
+            GameObject copy = Copy((GameObject)(Object)original, map);
             foreach (Component c in map.Values.OfType<Component>())
             {
                 for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
