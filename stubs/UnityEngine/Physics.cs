@@ -133,13 +133,14 @@ namespace UnityEngine
                 rb.transform.position += rb.velocity * dt;
             }
             List<Collider> all = Colliders();
+            List<Rigidbody> bodies = all.Select(c => c.Body).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    Rigidbody ra = a.Body, rb = b.Body;
+                    Rigidbody ra = bodies[i], rb = bodies[j];
                     if ((!ra && !rb) || ra == rb || !Overlap(a, b))
                     {
                         continue;
