@@ -74,7 +74,7 @@ public static class Session
 
     /// <summary>
     /// Time, level text, title, game state, player, pens (with their holders' heights), panels
-    /// shown, the current board with its progress bar and painted pixels.
+    /// (and pop-up, spark) shown, the current board with its progress bar and painted pixels.
     /// </summary>
     public static string Status()
     {
@@ -86,9 +86,18 @@ public static class Session
         int board = LevelScene.Boards.FindIndex(b => b.activeInHierarchy);
         var canvas = LevelScene.Boards[board].GetComponent<Renderer>().material.mainTexture as Texture2D;
         int painted = canvas.GetPixels(0, 0, canvas.width, canvas.height).Count(c => c.a > 0);
+        var shown = LevelScene.Panels.Where(p => p.Value.activeInHierarchy).Select(p => p.Key).ToList();
+        if (UiManager.instance.GetComponentInChildren<FloatUp>() != null)
+        {
+            shown.Add("pop-up");
+        }
+        if (GameObject.FindWithTag("Effect") != null)
+        {
+            shown.Add("spark");
+        }
         return string.Format(CultureInfo.InvariantCulture, "t={0:F2} | {1} | {2} | {3} | player {4} | pens {5} [{6}] | panels: {7} | board {8} progress {9:F2} painted {10} px",
             Time.time, LevelScene.LevelText.text, LevelScene.Title.text, GameManager.instance.currentGameState, PencilController.instance.transform.position,
-            pens.Count(), string.Join(" ", pens), string.Join(", ", LevelScene.Panels.Where(p => p.Value.activeInHierarchy).Select(p => p.Key)),
+            pens.Count(), string.Join(" ", pens), string.Join(", ", shown),
             board, LevelScene.Fill.fillAmount, painted);
     }
 }
