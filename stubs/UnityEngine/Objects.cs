@@ -25,7 +25,8 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
 
         /// <summary>
-        /// Done at the end of the frame, or of the first frame t seconds on.
+        /// Removes a game object and its children at the end of the frame, or of the first frame t
+        /// seconds on.
         /// </summary>
         public static void Destroy(Object obj, float t = 0)
         {
