@@ -68,7 +68,7 @@ public static class LevelScene
         var boardsController = boards.AddComponent<ArtBoardsController>();
         for (int i = 0; i < 2; i++)
         {
-            GameObject board = Place(new GameObject("ArtBoard" + i), boards.transform, 0, 0, 0);
+            GameObject board = Place(new GameObject("ArtBoard" + i) { layer = 8 }, boards.transform, 0, 0, 0);
             board.AddComponent<Renderer>().material = new Material { mainTexture = new Texture2D(PictureWidth, PictureHeight) };
             board.AddComponent<BoxCollider>().size = new Vector3(6, 4.5f, 0.1f);
             var target = board.AddComponent<RaycastTarget>();

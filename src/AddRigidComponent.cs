@@ -19,7 +19,7 @@ public class AddRigidComponent : MonoBehaviour
         {
             // The types are set before Initialize() so it runs as a dynamic mesh that breaks at
             // runtime.
-            if (targetObject != null)
+            if (targetObject != null && targetObject.GetComponent<RayfireRigid>() == null)
             {
                 //1.添加组件
                 RayfireRigid rays = targetObject.AddComponent<RayfireRigid>();

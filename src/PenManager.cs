@@ -145,8 +145,6 @@ public class PenManager : MonoBehaviour
         if (Input.GetMouseButton(0))
         {
             //应用鼠标偏移
-            timer = 0f;
-
             curretPos = Input.mousePosition;
             Vector3 mp = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, 0, apparentSwipeSpeed));
 
@@ -166,6 +164,7 @@ public class PenManager : MonoBehaviour
             {
                 //应用目标旋转
                 transform.rotation = targetRotation;
+                timer = 0f;
             }
             else
             {
@@ -196,7 +195,7 @@ public class PenManager : MonoBehaviour
 
         if (canShotrb)
         {
-            rb.velocity = targetToHit * Time.deltaTime;
+            rb.velocity = targetToHit - transform.position;
         }
 
         if (canshotT)
@@ -228,6 +227,7 @@ public class PenManager : MonoBehaviour
             if (currentScale.y < 0.1f)
             {
                 transform.parent = null;
+                isachild = false;
             }
 
             timet = Time.time;

@@ -127,7 +127,7 @@ public class PencilsManager : MonoBehaviour
             {
                 Rigidbody rb = child.gameObject.AddComponent<Rigidbody>();
                 rb.mass = 1000f;
-                rb.velocity = target;
+                rb.velocity = target - child.position;
                 rb.collisionDetectionMode = CollisionDetectionMode.ContinuousSpeculative;
                 // Passing false for artPaint keeps the pen's colliders on, so it can hit the
                 // obstacle.

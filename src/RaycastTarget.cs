@@ -51,7 +51,7 @@ public class RaycastTarget : MonoBehaviour {
     private IEnumerator checkFortexture() {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit, (int)mask)) {
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask)) {
             Vector3 point = hit.point;
             PencilsManager.instantce.shootRandomChild(point, false);
             print("Hit point " + point);
@@ -69,12 +69,12 @@ public class RaycastTarget : MonoBehaviour {
             int u = Random.Range(100, 250);
 
 
-            // Keeps the patch size below the picture size on small textures.
-            if (u >= currentTexture.width) {
-                u = currentTexture.width - 2;
+            // Keeps the patch inside the picture.
+            if ((int)pixelUV.x + u > currentTexture.width) {
+                u = currentTexture.width - (int)pixelUV.x;
             }
-            if (v >= currentTexture.height) {
-                v = currentTexture.height - 2;
+            if ((int)pixelUV.y + v > currentTexture.height) {
+                v = currentTexture.height - (int)pixelUV.y;
             }
             Color[] cols = currentTexture.GetPixels((int)pixelUV.x, (int)pixelUV.y, u, v);
 

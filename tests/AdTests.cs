@@ -50,6 +50,8 @@ public class AdTests
         ads.InitGALDAVO(654321);
         ads.ShowRewardedVideoAd(RewardVideoADType.SkipLevel, () => paid++);
         Assert.Equal(2, paid);
+        Play.Run("android {\"function\":\"onRewardedAdVideoComplete\"}");
+        Assert.Equal(2, paid);
     }
 
     [Fact]

@@ -33,7 +33,8 @@ public class BoardTests
         Assert.All(Enumerable.Range(0, Total).Where(i => canvas[i].a > 0), i => Assert.Equal(picture[i], canvas[i]));
         Assert.Equal((float)painted / Total, LevelScene.Fill.fillAmount, 4);
 
-        Play.Run("down 290 735", "up", "wait 1.5");
+        log = Play.Run("down 900 1250", "up", "wait 1.5");
+        Assert.DoesNotContain("ERROR", log);
         float progress = LevelScene.Fill.fillAmount;
         Assert.True(progress > (float)painted / Total);
         Session.Start(prefs, false);

@@ -90,13 +90,23 @@ public class RunTests
         Play.Run("wait 0.2");
         Transform shot = pens.Single(p => p.parent == null);
         Assert.Equal(1000, shot.GetComponent<Rigidbody>().mass);
-        Play.Run("wait 0.3");
+        Play.Run("wait 0.8");
         Assert.Equal("Destroyed", box.tag);
         var group = PencilsManager.instantce.transform.Cast<Transform>().ToList();
         Play.Run("wait 1");
         Assert.All(group, p => Assert.True(p != null));
         Play.Run("wait 2");
         Assert.All(group, p => Assert.True(p == null));
+
+        // Steered right, the pens pass beside the box, and the shot pen turns to its target.
+        Play.Start();
+        box = GameObject.FindWithTag("Box");
+        Play.Run("press startPlay", "down 540 800", "move 650 800", "wait 4.9");
+        pens = PencilsManager.instantce.transform.Cast<Transform>().ToList();
+        Play.Run("wait 4", "up");
+        Assert.Equal("Destroyed", box.tag);
+        shot = pens.Single(p => p.GetComponent<Rigidbody>());
+        Assert.True(Vector3.Distance(new Vector3(0.3f, 0.5f, 27), shot.position) < 0.1f);
     }
 
     [Fact]

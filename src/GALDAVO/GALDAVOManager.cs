@@ -100,8 +100,7 @@ namespace GALDAVO
             {
                 isShowTreasureChest = true;
             }
-            // When this is set, ShowRewardedVideoAd pays out at once, before the ad is shown, and
-            // the completion callback can then pay out again.
+            // When this is set, ShowRewardedVideoAd pays out at once, before the ad is shown.
             if (directGetRewardPSW == 654321)
             {
                 isGetRewardDirectly = true;
@@ -233,7 +232,8 @@ namespace GALDAVO
                 case "onRewardedAdClose":
                     OnRewardedAdClose();
                     break;
-                // Only this event pays out the reward; close, skip and error events do not.
+                // Only this event pays out the reward, unless it was paid directly; close, skip and
+                // error events do not.
                 case "onRewardedAdVideoComplete":
                     RewardVideoCallBack();
                     break;
@@ -252,10 +252,8 @@ namespace GALDAVO
                 case "onRewardedAdNoAd":
                     OnRewardedAdNoAd();
                     break;
-                // A skipped video is routed to the click handler, so it is logged as a click and
-                // grants no reward.
                 case "onRewardedAdSkippedVideo":
-                    OnRewardedVideoClick();
+                    OnRewardedAdSkippedVideo();
                     break;
                 case "onVideoShowFail":
                     OnVideoShowFail();
@@ -479,7 +477,9 @@ namespace GALDAVO
                 return;
             }
             Debug.Log("执行激励视频回调: " + currentRewardedVideoType);
-            rewardedVideoCallBack();
+            // With direct reward it was paid when the video was asked for.
+            if (!isGetRewardDirectly)
+                rewardedVideoCallBack();
             currentRewardedVideoType = null;
             if (isShowSplashAfterRewardVideo)
             {

@@ -173,6 +173,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Infinity = float.PositiveInfinity;
+
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
     }
 

@@ -103,6 +103,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelf = true;
         public string tag = "Untagged";
+        public int layer;
 
         public GameObject(string name = "GameObject")
         {

@@ -187,15 +187,16 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The nearest collider the ray enters within maxDistance, with the point, its transform
-        /// and the texture coordinate on the face it enters (0..1 across that face).
+        /// The nearest collider on a layer in layerMask that the ray enters within maxDistance,
+        /// with the point, its transform and the texture coordinate on the face it enters (0..1
+        /// across that face).
         /// </summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default;
             float best = maxDistance;
             bool found = false;
-            foreach (Collider c in Colliders())
+            foreach (Collider c in Colliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
             {
                 float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
                 float[] min = { c.Min.x, c.Min.y, c.Min.z }, max = { c.Max.x, c.Max.y, c.Max.z };
