@@ -149,7 +149,7 @@ public class PenManager : MonoBehaviour
             Vector3 mp = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, 0, apparentSwipeSpeed));
 
             Vector3 tempPos = new Vector3(mp.x + offset, transform.position.y, transform.position.z);
-            lerpedPos = Vector3.Lerp(transform.position, tempPos, Time.deltaTime * 2f);
+            lerpedPos = Vector3.Lerp(transform.position, tempPos, Time.deltaTime * smoothing);
 
             finalPos = Clamp(lerpedPos.x, xClamp.x, xClamp.y);
             // The tilt is the pixel drag divided by -8 and clamped to ±15, e.g. dragging 80 px
@@ -219,7 +219,7 @@ public class PenManager : MonoBehaviour
         }
 
         // This runs only while the state is play, at most once every 0.5 s.
-        if (isachild && gameIsEnd() && Time.time > timet + 0.5f)
+        if (isachild && gameIsPlaying() && Time.time > timet + 0.5f)
         {
             //降低缩放比例
             currentScale = penItemsHolder.localScale - (Vector3.up) * Time.deltaTime;
@@ -323,9 +323,8 @@ public class PenManager : MonoBehaviour
         canshotT = shoott;
     }
 
-    private bool gameIsEnd()
+    private bool gameIsPlaying()
     {
-        // Returns true while the state is play.
         return GameManager.instance.currentGameState == GameManager.GameState.play;
     }
 
