@@ -23,7 +23,7 @@ public class UiManager : MonoBehaviour {
 
     public static UiManager instance;
 
-    bool conitend;
+    bool interstitialShown;
     /// <summary>
     /// The first UiManager becomes instance, and later copies destroy themselves.
     /// </summary>
@@ -65,21 +65,20 @@ public class UiManager : MonoBehaviour {
     private void delayWinPanel() {
 
       winPanel.SetActive(true);
-        // conitend limits the interstitial to one showing for this UiManager, whether reached by
-        // winning or losing.
-        if (!conitend) {
+        // The interstitial shows once for this UiManager, whether reached by winning or losing.
+        if (!interstitialShown) {
 
-            GALDAVO.GALDAVOManager.Instance.ShowHelperInterstitial();
-            conitend = true;
+            GALDAVOManager.Instance.ShowHelperInterstitial();
+            interstitialShown = true;
         }
     }
 
     public void Loose() {
        loosePanel.SetActive(true);
-        if (!conitend) {
+        if (!interstitialShown) {
 
-            GALDAVO.GALDAVOManager.Instance.ShowHelperInterstitial();
-            conitend = true;
+            GALDAVOManager.Instance.ShowHelperInterstitial();
+            interstitialShown = true;
         }
 
     }
