@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class RaycastTarget : MonoBehaviour {
     private Renderer rend;
-    private Texture2D TT;
+    private Texture2D boardTexture;
     public Texture2D currentTexture;
     private int totalPixelsToPaint;
     private int currentPaintedPixels;
@@ -20,10 +20,10 @@ public class RaycastTarget : MonoBehaviour {
         totalPixelsToPaint = currentTexture.width * currentTexture.height;
         currentPaintedPixels = PlayerPrefs.GetInt("CurrentPaintedPixels");
         print("Still " + (totalPixelsToPaint - currentPaintedPixels) + " Pixels To Be Paint");
-        TT = GetComponent<Renderer>().material.mainTexture as Texture2D;
+        boardTexture = GetComponent<Renderer>().material.mainTexture as Texture2D;
         // The fill works out to painted / total. With no saved pixels this divides by zero, giving
         // Infinity, so fillLoaded is 0.
-        float newFill = (float)(totalPixelsToPaint) / (float)(currentPaintedPixels);
+        float newFill = (float)totalPixelsToPaint / currentPaintedPixels;
 
         float fillLoaded = 1 / newFill;
         print("Value To BE FILLED" + (fillLoaded));
@@ -94,7 +94,7 @@ public class RaycastTarget : MonoBehaviour {
 
             int stillPixelsToPaint = totalPixelsToPaint - currentPaintedPixels;
 
-            float newFill = (float)(totalPixelsToPaint) / (float)(currentPaintedPixels);
+            float newFill = (float)totalPixelsToPaint / currentPaintedPixels;
 
             float fillLoaded = 1 / newFill;
             print("Value To BE FILLED" + (fillLoaded));
